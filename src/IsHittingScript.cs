@@ -1,0 +1,34 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Keeps isHitting true while Attack1 is set and for 1 second after it clears.
+/// </summary>
+public class IsHittingScript : MonoBehaviour {
+
+    public bool isHitting = false;
+    bool ifhit;
+
+    void Update()
+    {
+        if (GetComponent<Animator>().GetBool("Attack1"))
+        {
+
+            isHitting = true;
+            ifhit = true;
+
+        }
+        else
+        if (ifhit)
+        {
+            StartCoroutine(StopHit());
+            ifhit = false;
+        }
+
+    }
+    IEnumerator StopHit()
+    {
+        yield return new WaitForSeconds(1f);
+        isHitting = false;
+    }
+}
