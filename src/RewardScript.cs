@@ -8,6 +8,8 @@ public class RewardScript : MonoBehaviour {
 	public GameObject HintPanel;
 	public Text HintText;
 
+	void OnEnable() { ConsoliAds.onRewardedVideoCompleted += OnRewardedComplete; }
+	void OnDisable() { ConsoliAds.onRewardedVideoCompleted -= OnRewardedComplete; }
 
 	/// <summary>
 	/// Revives HERO[1] with 50 health and speed 2.5; HERO needs at least two entries.

@@ -1,0 +1,7 @@
+/// <summary>
+/// The caller handed to PELDERIXInAppPurchases.PurchaseItem hears the result here.
+/// </summary>
+public interface IGSSInAppPurchases {
+	void PurchaseSuccessful(string sku);
+	void PurchaseFailed(string sku);
+}
