@@ -149,7 +149,7 @@ public static class Scenes
         var gun = hero.Add<PlayerShooting>();
         gun.ShootOrigin = muzzle;
         gun.faceLight = muzzle.Add<Light>();
-        Box(Obj("Machete", hero.transform, 0, 0.5f, 1), 0.5f, 0.5f, 1.5f, true).enabled = false;
+        Box(Obj("Machete", hero.transform, 0, 0.5f, 1), 1, 1, 2, true).enabled = false;
         gm.HeroRender = Obj("HeroRender", hero.transform);
         gm.HeroRender.Add<MeshRenderer>();
         gm.CamTarget = Obj("CamTarget", hero.transform, 0, 2);
