@@ -133,7 +133,7 @@ public static class Scenes
         rig.tag = "MainCamera";
         rig.Add<Camera>();
         rig.Add<TPSA_PlayerCamera>();
-        var hero = Obj("Hero");
+        var hero = Obj("Hero", null, 50, 0, 50);
         hero.tag = "MyPlayer";
         hero.layer = LayerMask.NameToLayer("Player");
         hero.Add<TPSA_PlayerController>();
@@ -229,13 +229,6 @@ public static class Scenes
         Goal(level2, 30, false, gm, uim);
 
         var level3 = levels[2].transform;
-        var hint = Obj("Hint", level3, 0, 0, 8).Add<HintManager>();
-        Box(hint.gameObject, 2, 2, 2, true);
-        hint.HintPanel = hintPanel;
-        hint.HintPanelText = gm.HintText;
-        hint.HintText = "Keep the civilians safe!";
-        hint.btnTap = tap;
-        hint.HintRotator = Obj("Arrow", hint.transform, 0, 2);
         var bystander = Obj("Bystander", level3, -5, 0, 5);
         bystander.tag = "Civillian";
         bystander.Add<Animator>();
@@ -262,6 +255,13 @@ public static class Scenes
         Goal(level5, 40, false, gm, uim);
 
         var level6 = levels[5].transform;
+        var hint = Obj("Hint", level6, -6, 0, 8).Add<HintManager>();
+        Box(hint.gameObject, 2, 2, 2, true);
+        hint.HintPanel = hintPanel;
+        hint.HintPanelText = gm.HintText;
+        hint.HintText = "Rob the bank!";
+        hint.btnTap = tap;
+        hint.HintRotator = Obj("Arrow", hint.transform, 0, 2);
         gm.Bank6 = Obj("Bank", null, 30, 0, 0, false);
         var gate = Obj("BankGate", gm.Bank6.transform);
         Box(gate, 4, 3, 1, true);
