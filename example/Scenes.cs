@@ -279,7 +279,7 @@ public static class Scenes
         var level7 = levels[6].transform;
         StoryAt(level7, story, gm, "The gang hides here.");
         Marker(level7, "EnemyHand", -8, 15);
-        Marker(level7, "EnemySword", 8, 15);
+        Marker(level7, "EnemySword", 6, 12);
         Goal(level7, 40, false, gm, uim);
 
         var level8 = levels[7].transform;

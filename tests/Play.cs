@@ -56,7 +56,7 @@ public abstract class Play : IDisposable
     /// <summary>Walks into the level's story point and taps Next through every line.</summary>
     protected void Story()
     {
-        Do("go SPoint");
+        Do("go SPoint", "wait 0.5");
         while (Find("DialoguePanel")) Do("wait 0.5", "tap Next");
         Do("wait 0.5");
     }
