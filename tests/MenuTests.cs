@@ -100,6 +100,7 @@ public class MenuTests : Play
     public void PickedLevelLoadsAfterTheLoadingBar()
     {
         PlayerPrefs.SetInt("UnlockedLevel", 3);
+        PlayerPrefs.SetInt("Music", 0);
         Menu();
         Do("tap Play", "wait 2");
         Assert.True(Find("Level3").GetComponent<Button>().interactable);
@@ -112,6 +113,7 @@ public class MenuTests : Play
         Assert.Null(GM);
         Assert.Contains("Ad: interstitial 2", Do("wait 0.5"));
         Assert.Equal(3, GM.CurrentLevel);
+        Assert.True(Find("BGsound"));
     }
 
     [Fact]
