@@ -134,22 +134,26 @@ public static class Host
         Console.WriteLine(mover.name + " is at " + mover.position);
     }
 
-    static GameObject Hero(string action)
+    /// <summary>The hero turned to the named object, when the hero is on foot and in control.</summary>
+    static GameObject HeroFacing(string name, string action)
     {
+        var target = Target(name);
         var gm = UnityEngine.Object.FindObjectOfType<MyGameManager>();
-        var hero = gm ? gm.HERO[1] : null;
-        if (hero && hero.GetComponent<TPSA_PlayerController>().CanControll && !gm.CarActivated) return hero;
-        Console.WriteLine("You can't " + action + " now");
+        var hero = target && gm ? gm.HERO[1] : null;
+        if (hero && hero.GetComponent<TPSA_PlayerController>().CanControll && !gm.CarActivated)
+        {
+            Face(hero.transform, target.transform.position);
+            return hero;
+        }
+        if (target) Console.WriteLine("You can't " + action + " now");
         return null;
     }
 
     /// <summary>As the held fire button: the pointer goes down, the gun fires once, the pointer goes up.</summary>
     static void Shoot(string name)
     {
-        var target = Target(name);
-        var hero = target ? Hero("shoot") : null;
+        var hero = HeroFacing(name, "shoot");
         if (!hero) return;
-        Face(hero.transform, target.transform.position);
         var kit = hero.GetComponent<TPSA_PlayerController>();
         var gun = hero.GetComponent<PlayerShooting>();
         kit.IsShooting = true;
@@ -163,10 +167,8 @@ public static class Host
     /// <summary>A half-second swing of the machete, whose trigger is on only during the swing.</summary>
     static void Attack(string name)
     {
-        var target = Target(name);
-        var hero = target ? Hero("attack") : null;
+        var hero = HeroFacing(name, "attack");
         if (!hero) return;
-        Face(hero.transform, target.transform.position);
         var kit = hero.GetComponent<TPSA_PlayerController>();
         var machete = hero.transform.Find("Machete").GetComponent<Collider>();
         kit.IsAttacking = machete.enabled = true;
