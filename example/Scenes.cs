@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    public const string Package = "com.ps.gangsterescape.policechase";
+    public const string Package = "com.samplegames.actiongame";
     public const string RemoveAdsSku = "remove_ads";
 
     public static void Menu()

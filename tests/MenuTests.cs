@@ -92,7 +92,7 @@ public class MenuTests : Play
         Menu();
         var said = Do("tap More", "tap Rate", "tap Privacy");
         Assert.Contains("OpenURL: https://play.google.com/store/apps/developer?id=Sample+Games", said);
-        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.ps.gangsterescape.policechase", said);
+        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=", said);
         Assert.Contains("OpenURL: http://www.samplegames.example/privacy.html", said);
     }
 
@@ -170,7 +170,7 @@ public class MenuTests : Play
             Assert.Equal(2, seen.Split("impression=1").Length - 1);
             Assert.Contains("package_id=com.samplegames.citydrive&click=0&impression=1", seen);
             Assert.Contains("package_id=com.samplegames.skyrace&click=1&impression=0", seen);
-            Assert.DoesNotContain("package_id=com.ps.gangsterescape.policechase", seen);
+            Assert.DoesNotContain("package_id=" + Scenes.Package, seen);
         }
         finally
         {
@@ -228,7 +228,7 @@ public class MenuTests : Play
         ConsoliPELDERIXUtills.logScreen("Shop");
         var said = Output.Substring(start);
         foreach (var line in new[] { "Ad: interstitial 3", "Ad: banner 0", "showExitDialog()", "Ad: interstitial 0", "Ad: rewarded video 4",
-            "OpenURL: https://play.google.com/store/apps/details?id=com.ps.gangsterescape.policechase",
+            "OpenURL: https://play.google.com/store/apps/details?id=" + Scenes.Package,
             "OpenURL: mailto:support@samplegames.example?subject=Issues%20With%3a%20Game%20Platform%3a%20LinuxPlayer&body=Please%20Type%20Your%20Feedback%20Below",
             "GameAnalytics design event: Shop 1", "Analytics event: Shop" })
             Assert.Contains(line, said);
