@@ -30,8 +30,7 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object => (T[])FindObjectsOfType(typeof(T));
         public static Object[] FindObjectsOfType(Type type)
         {
-            var found = Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components)
-                .Where(type.IsInstanceOfType).ToArray();
+            var found = Engine.Active<Component>().Where(type.IsInstanceOfType).ToArray();
             var result = Array.CreateInstance(type, found.Length);
             Array.Copy(found, result, found.Length);
             return (Object[])result;
