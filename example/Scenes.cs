@@ -349,7 +349,6 @@ public static class Scenes
             var attack = range.gameObject.Add<EnemyShootingAttack>();
             attack.EnemyShoots = shooting;
             attack.Gun = gun;
-            attack.timeBetweenAttacks = 0.02f;
         }
         return enemy;
     }

@@ -29,7 +29,7 @@ public class CollectMoney : MonoBehaviour {
 			GM.CollectMoney ();
 		}
 
-		if(GetComponent<bl_MiniMapItem>())
+		if(other.gameObject.tag=="MyPlayer" && GetComponent<bl_MiniMapItem>())
 		{
 			GetComponent<bl_MiniMapItem> ().DestroyItem (true);
 			print ("Destroyed minimap item civillian");

@@ -11,6 +11,7 @@ public class ConsoliPELDERIXUtills
         if (UnityPlayer != null)
         {
             UnityPlayer.CallStatic("showExitDialog");
+            UnityPlayer.Dispose();
         }
         if (!areAdsRemoved())
             ConsoliAds.Instance.ShowInterstitial(0);
@@ -63,6 +64,7 @@ public class ConsoliPELDERIXUtills
 			if (UnityPlayer != null) 
 			{
 				UnityPlayer.CallStatic ("showToast","No Video is Availble, Please Try Later.");
+				UnityPlayer.Dispose ();
 			}
         }
     }

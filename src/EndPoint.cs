@@ -42,9 +42,9 @@ public class EndPoint : MonoBehaviour {
     void OnTriggerExit(Collider col)
     {
 
-        // Leaving the zone on level 8 hides the bomb button again, so it is only usable while
-        // inside.
-        if (GM.CurrentLevel == 8)
+        // The player or vehicle leaving the zone on level 8 hides the bomb button again, so it is
+        // only usable while inside.
+        if (GM.CurrentLevel == 8 && (col.tag == "MyPlayer" || col.tag == "Vehicle"))
         {
             GM.BombPlantBtn.SetActive(false);
         }
@@ -58,12 +58,13 @@ public class EndPoint : MonoBehaviour {
         yield return new WaitForSeconds(0.5f);
 
         // Levels 8 and 11 or above never finish here; those stages end elsewhere.
-        if (CurrentLvl < 11 && CurrentLvl!=8)
+        if (CurrentLvl < 11 && CurrentLvl!=8 && GetComponent<BoxCollider>().enabled)
         {
             DestroyCanvasIcon();
             LevelSuccess();
 
-            // Disabling the collider stops a second entry from showing the success screen twice.
+            // Disabling the collider, checked above after the delay, stops a second entry from showing
+            // the success screen twice.
             GetComponent<BoxCollider>().enabled = false;
 
             GM.HERO[1].GetComponent<TPSA_PlayerController>().CanControll = false;

@@ -14,6 +14,7 @@ public class IsHittingScript : MonoBehaviour {
         if (GetComponent<Animator>().GetBool("Attack1"))
         {
 
+            StopAllCoroutines();
             isHitting = true;
             ifhit = true;
 

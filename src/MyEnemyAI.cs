@@ -7,7 +7,7 @@ public class MyEnemyAI : MonoBehaviour {
 
 
     /// <summary>
-    /// Base health. The bar scale in EnemyDamage divides by 100 to match this.
+    /// Full health. The bar scale in EnemyDamage divides by it.
     /// </summary>
     private float maxhealth = 100;
 
@@ -47,12 +47,11 @@ public class MyEnemyAI : MonoBehaviour {
 
         nma = GetComponent<NavMeshAgent>();
 
-        // Bosses start at 300, so their bar scale begins at 3 and shrinks to 1 only after taking
-        // 200 damage.
+        // Bosses start at 300, which is their full health bar.
         if (transform.gameObject.transform.tag == "Boss")
         {
             print("Boss Aagayaa!");
-            CurrentHealth = 300;
+            CurrentHealth = maxhealth = 300;
         }
     }
 
@@ -83,7 +82,7 @@ public class MyEnemyAI : MonoBehaviour {
 
                 // For example, 100 health minus 25 damage gives a scale of 0.75. Health can go
                 // negative and flip the bar.
-                HealthBar.transform.localScale = new Vector3(1, CurrentHealth / 100, 1);
+                HealthBar.transform.localScale = new Vector3(1, CurrentHealth / maxhealth, 1);
 
                 // Only moderately hurt enemies chase and alert others. At 10 or below, and at
                 // exactly 100, no alert is raised.

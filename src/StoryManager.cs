@@ -57,7 +57,7 @@ public class StoryManager : MonoBehaviour
 				if (PlayerPrefs.GetInt ("TotalMoney") >= 200) 
 				{
 					GM.WeaponChange.SetActive (true);
-					PlayerPrefs.SetInt ("TotalMoney", (MyGameManager.TotalMoney - 200));
+					PlayerPrefs.SetInt ("TotalMoney", (MyGameManager.TotalMoney -= 200));
 					print (PlayerPrefs.GetInt ("TotalMoney"));
 					GM.Levels [GM.CurrentLevel - 1].transform.FindChild ("EndPoint").gameObject.SetActive (true);
 					HM.HintPanel.SetActive (true);
@@ -71,6 +71,9 @@ public class StoryManager : MonoBehaviour
 					UIM.ShowLevelFail ();
 					UIM.TurnOnOffCanvas (false);
 					Time.timeScale = 0;
+					// The level has failed: the dialogue closes and time and controls stay stopped.
+					DialoguePanel.SetActive (false);
+					yield break;
 				}
 			}
 
@@ -100,12 +103,10 @@ public class StoryManager : MonoBehaviour
 			gradualText = gradualText + text [i];
 			obj.text = gradualText + string.Empty;
 			yield return new WaitForSeconds (speed);
-			// Next is enabled only after the last character, so an empty line never enables it.
-			if (i == text.Length - 1) {
-				NextButton.transform.GetComponentInChildren<Button> ().interactable = true;
-			}
 		}
 		obj.text = text;
+		// Next is enabled after the last character, or at once for an empty line.
+		NextButton.transform.GetComponentInChildren<Button> ().interactable = true;
 	}
 
 

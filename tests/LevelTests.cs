@@ -76,7 +76,9 @@ public class LevelTests : Play
         Level(5, money: 150);
         Story();
         Assert.Equal(150, PlayerPrefs.GetInt("TotalMoney"));
-        Assert.Contains("Not Enough Money of $200", Do("look"));
+        Assert.Contains("Not Enough Money of $200", Do("wait 1", "look"));
+        Assert.Equal(0, Time.timeScale);
+        Assert.False(Hero.GetComponent<TPSA_PlayerController>().CanControll);
     }
 
     [Fact]

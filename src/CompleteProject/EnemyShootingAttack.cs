@@ -99,8 +99,8 @@ namespace CompleteProject
                 print("Player not in Range");
             }
             
-            // Add the time since Update was last called to the timer.
-            timer += Time.deltaTime;
+            // Add the second waited above to the timer.
+            timer += 1f;
 
             // If the timer exceeds the time between attacks, the player is in range and this enemy is alive, ATTACK!!!
             if (timer >= timeBetweenAttacks && playerInRange && playerHealth.CurrentHealth > -3 && MEA.CurrentHealth > 1 && !GM.CarActivated)

@@ -40,7 +40,7 @@ namespace TorteTo
 	                if (tex != null)
 	                {
 	                    www.LoadImageIntoTexture(tex);
-						if(!ApplicationPackage.Equals(packages[i])){
+						if(!ApplicationPackage.Equals(packages[i]) && !promotionalSprites.Exists(s => s._package == packages[i])){
 							promotionalSprites.Add(new CustomSprite(tex,packages[i]));
 						}
 	                }
@@ -48,6 +48,7 @@ namespace TorteTo
 	        }
 			Debug.Log("Promotions"+promotionalSprites.Count);
 			log("Packages::"+packages.Count);
+			CancelInvoke("verifyTextures"); // a run started again while this one loaded keeps one rotation
 			InvokeRepeating("verifyTextures",3,3); //Reauesting Every 3 seconds for texture
 	    }
 
@@ -135,6 +136,8 @@ namespace TorteTo
 
         public void onClick()
         {
+            if (currentPromotionIndex < 0 || currentPromotionIndex >= promotionalSprites.Count)
+                return; // nothing shown yet
             try
             {
                 StartCoroutine(updateClickCounter());

@@ -205,6 +205,7 @@ namespace UnityEngine
         public AndroidJavaClass(string className) { this.className = className; }
         public void CallStatic(string methodName, params object[] args) =>
             Console.WriteLine($"AndroidJavaClass {className}.{methodName}({string.Join(", ", args)})");
+        public void Dispose() { }
     }
 }
 

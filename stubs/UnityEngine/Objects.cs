@@ -116,6 +116,7 @@ namespace UnityEngine
         public static void print(object message) => Debug.Log(message);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+        public void StopAllCoroutines() => Engine.StopCoroutines(this);
         public Coroutine StartCoroutine(string methodName)
         {
             var m = Engine.FindMethod(GetType(), methodName, 0);
