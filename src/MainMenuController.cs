@@ -7,10 +7,6 @@ public class MainMenuController : MonoBehaviour
 {
 
 
-    /// <summary>
-    /// Each comment explains why a step or an order of steps matters, or gives a rule or example,
-    /// and some places are skipped because the code doesn't support a claim.
-    /// </summary>
     public GameObject[] MMPanel;
     public Sprite On;
     public Sprite Off;
