@@ -22,11 +22,11 @@ public class BankGate : MonoBehaviour {
 			GetComponent<TweenPosition> ().PlayForward ();
 			PEnter = true;
 			print ("OpenGate");
-			StartCoroutine (setGate1());
+			StartCoroutine (closeGate());
 		}
 	}
 
-	IEnumerator setGate1() {
+	IEnumerator closeGate() {
 
 		// The gate stays open for 5 seconds, then closes and can be triggered again.
 		yield return new WaitForSeconds (5);

@@ -10,17 +10,17 @@ public class CameraSet : MonoBehaviour {
 
 	public Transform CameraTarget;
 
-	Slider s;
+	Slider slider;
 	float val;
 	public Text tx;
 	float y;
 	void Start () {
-		s = GetComponent<Slider> ();
+		slider = GetComponent<Slider> ();
 	}
 	
 	void Update () {
-		val = s.value;
-		tx.text = "Camera Target: "+s.value;
+		val = slider.value;
+		tx.text = "Camera Target: "+slider.value;
 		CameraTarget.transform.position = new Vector3 (CameraTarget.transform.position.x,val,CameraTarget.transform.position.z);
 	}
 }

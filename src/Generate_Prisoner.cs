@@ -67,17 +67,17 @@ public class Generate_Prisoner : MonoBehaviour
     {
 
 
-        NavAgentMove[] Enemies = (NavAgentMove[])FindObjectsOfType(typeof(NavAgentMove));
+        NavAgentMove[] agents = (NavAgentMove[])FindObjectsOfType(typeof(NavAgentMove));
 
 
-         foreach(NavAgentMove ssp in Enemies)
+         foreach(NavAgentMove agent in agents)
         {
             
-           float dist= (Vector3.Distance(GM.HERO[1].transform.position, ssp.transform.position));
+           float dist= (Vector3.Distance(GM.HERO[1].transform.position, agent.transform.position));
 
             if (dist < 25f)
             {
-                ssp.GetComponent<NavAgentMove>().FollowObject = GM.HERO[1];
+                agent.FollowObject = GM.HERO[1];
                
             }
 

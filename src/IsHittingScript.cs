@@ -7,7 +7,7 @@ using System.Collections;
 public class IsHittingScript : MonoBehaviour {
 
     public bool isHitting = false;
-    bool ifhit;
+    bool wasAttacking;
 
     void Update()
     {
@@ -16,14 +16,14 @@ public class IsHittingScript : MonoBehaviour {
 
             StopAllCoroutines();
             isHitting = true;
-            ifhit = true;
+            wasAttacking = true;
 
         }
         else
-        if (ifhit)
+        if (wasAttacking)
         {
             StartCoroutine(StopHit());
-            ifhit = false;
+            wasAttacking = false;
         }
 
     }

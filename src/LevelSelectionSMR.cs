@@ -39,7 +39,7 @@ public class LevelSelectionSMR : MonoBehaviour
         // With no saved value, only level 1 is unlocked.
         UnlockedLevel = PlayerPrefs.GetInt("UnlockedLevel", 1);
 
-        StartCoroutine("load1");
+        StartCoroutine("preloadScene");
 
 
         // Assumes LevelBtnParent has at least 10 children; each child's first child is its lock
@@ -66,7 +66,7 @@ public class LevelSelectionSMR : MonoBehaviour
 
         }
     }
-    IEnumerator load1()
+    IEnumerator preloadScene()
     {
         Debug.LogWarning("ASYNC LOAD STARTED - DO NOT EXIT PLAY MODE UNTIL SCENE LOADS... UNITY WILL CRASH");
         //loads scene async to prevent game freeze
@@ -80,13 +80,13 @@ public class LevelSelectionSMR : MonoBehaviour
     /// Raises the bar by 0.005 every 0.05 seconds until it passes 0.95. Starting from 0 that is
     /// about 191 steps, roughly 9.6 seconds, then the ad shows and the scene activates.
     /// </summary>
-    IEnumerator load()
+    IEnumerator fillLoadingBar()
     {
         yield return new WaitForSeconds((0.05f));
         if (LoadingBarimg.GetComponent<Image>().fillAmount <= 0.95)
         {
             LoadingBarimg.GetComponent<Image>().fillAmount += 0.005f;
-            StartCoroutine(load());
+            StartCoroutine(fillLoadingBar());
         }
         else
         {
@@ -111,7 +111,7 @@ public class LevelSelectionSMR : MonoBehaviour
         ConsoliAds.Instance.HideBanner();
         // CurrentLevel is saved before activation so the game scene can read the chosen level.
         PlayerPrefs.SetInt("CurrentLevel", levelno);
-        StartCoroutine(load());
+        StartCoroutine(fillLoadingBar());
     }
     public void LevelSelectBtnPressed(int levelno)
     {

@@ -146,16 +146,16 @@ public class MainMenuController : MonoBehaviour
         }
     }
     /// <summary>
-    /// SOBJ is the music source passed in by the button; it is stopped or played alongside BGMusic.
+    /// musicObject is the music source passed in by the button; it is stopped or played alongside BGMusic.
     /// </summary>
-    public void MusicBtn(GameObject SOBJ)
+    public void MusicBtn(GameObject musicObject)
     {
 
         if (PlayerPrefs.GetInt("Music", 1) == 1)
         {
             MusicButton.GetComponent<Image>().sprite = Off;
             PlayerPrefs.SetInt("Music", 0);
-            SOBJ.GetComponent<AudioSource>().Stop();
+            musicObject.GetComponent<AudioSource>().Stop();
             print(PlayerPrefs.GetInt("Music") + "This is SoundStat");
             BGMusic.GetComponent<AudioSource>().enabled = false;
 
@@ -172,7 +172,7 @@ public class MainMenuController : MonoBehaviour
 
             PlayerPrefs.SetInt("Music", 1);
 
-            SOBJ.GetComponent<AudioSource>().Play();
+            musicObject.GetComponent<AudioSource>().Play();
 
 
         }
@@ -326,12 +326,12 @@ public class MainMenuController : MonoBehaviour
     public GameObject appExitPopUp;
 
     /// <summary>
-    /// senderPAram comes from the button setup. "popup" shows an ad and the prompt, "Yes" quits,
+    /// senderParam comes from the button setup. "popup" shows an ad and the prompt, "Yes" quits,
     /// "No" hides the prompt, and any other value does nothing.
     /// </summary>
-    public void AppExitClicked(string senderPAram)
+    public void AppExitClicked(string senderParam)
     {
-        switch (senderPAram)
+        switch (senderParam)
         {
 
             case "popup":

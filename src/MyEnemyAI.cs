@@ -192,15 +192,15 @@ public class MyEnemyAI : MonoBehaviour {
     /// </summary>
     public void SetEnemyTarget()
     {
-        NavAgentMove[] go2 = FindObjectsOfType<NavAgentMove>();
-        foreach (NavAgentMove law2 in go2)
+        NavAgentMove[] agents = FindObjectsOfType<NavAgentMove>();
+        foreach (NavAgentMove agent in agents)
         {
-            float distance1 = Vector3.Distance(GM.HERO[1].transform.position, law2.transform.position);
-            if (distance1 < 15)
+            float distance = Vector3.Distance(GM.HERO[1].transform.position, agent.transform.position);
+            if (distance < 15)
             {
-                law2.GetComponent<NavAgentMove>().FollowObject = GM.HERO[1];
+                agent.FollowObject = GM.HERO[1];
             }
-            print("Distance:  " + distance1);
+            print("Distance:  " + distance);
 
         }
     }
