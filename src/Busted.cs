@@ -24,7 +24,7 @@ public class Busted : MonoBehaviour {
 			// the catch.
 			transform.root.GetComponent<UnityEngine.AI.NavMeshAgent> ().Stop ();
 			UIM.ShowLevelFail ();
-			transform.gameObject.transform.root.GetComponent<Rigidbody>().isKinematic= true;
+			transform.root.GetComponent<Rigidbody>().isKinematic= true;
 		}
 	}
 

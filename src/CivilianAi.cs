@@ -30,7 +30,7 @@ public class CivilianAi : MonoBehaviour {
 	/// </summary>
 	public void  EnemyDamage(float Damage)
 	{
-		if (gameObject.transform.tag=="Civillian") {
+		if (tag=="Civillian") {
 			anim.SetBool("PersonDead",true);
 				print ("Civilian ko maar dia");
 				GM.UIM.ShowLevelFail();

@@ -52,7 +52,7 @@ public class EnemyBaseFight : MonoBehaviour {
 
         if (walkPos[temp])
         {
-            dist = Vector3.Distance(this.gameObject.transform.position, walkPos[temp].transform.position);
+            dist = Vector3.Distance(transform.position, walkPos[temp].transform.position);
         }
 
 

@@ -18,11 +18,8 @@ public class Generate_Prisoner : MonoBehaviour
     public GameObject EnemyShuriken;
     public GameObject Boss;
 
-    GameObject prisoner;
     GameObject Police;
     GameObject GunPrisoner;
-    GameObject MaleM;
-    GameObject FemaleM;
 
     public int prisonersCount = 0;
     public int DeadCount = 0;
@@ -36,8 +33,8 @@ public class Generate_Prisoner : MonoBehaviour
 
         // Looked up in Awake so the references exist before any Start, including this one, uses
         // them.
-        GM = GameObject.FindObjectOfType<MyGameManager>().GetComponent<MyGameManager>();
-        UIM = GameObject.FindObjectOfType<UIManager>().GetComponent<UIManager>();
+        GM = GameObject.FindObjectOfType<MyGameManager>();
+        UIM = GameObject.FindObjectOfType<UIManager>();
 
 
 
@@ -73,7 +70,7 @@ public class Generate_Prisoner : MonoBehaviour
          foreach(NavAgentMove agent in agents)
         {
             
-           float dist= (Vector3.Distance(GM.HERO[1].transform.position, agent.transform.position));
+           float dist= Vector3.Distance(GM.HERO[1].transform.position, agent.transform.position);
 
             if (dist < 25f)
             {
@@ -222,8 +219,7 @@ public class Generate_Prisoner : MonoBehaviour
     {
         yield return new WaitForSeconds(0f);
 
-        prisoner = EnemyHand;
-        Instantiate(prisoner, PrisPos[i].transform.position, PrisPos[i].transform.rotation);
+        Instantiate(EnemyHand, PrisPos[i].transform.position, PrisPos[i].transform.rotation);
 
 
         i++;
@@ -238,8 +234,7 @@ public class Generate_Prisoner : MonoBehaviour
     {
         yield return new WaitForSeconds(0f);
 
-        MaleM = EnemySword;
-        Instantiate(MaleM, MenPos[i].transform.position, MenPos[i].transform.rotation);
+        Instantiate(EnemySword, MenPos[i].transform.position, MenPos[i].transform.rotation);
 
 
         i++;
@@ -254,8 +249,7 @@ public class Generate_Prisoner : MonoBehaviour
         yield return new WaitForSeconds(0f);
 
         // Markers tagged EnemyHand2 spawn the Boss prefab.
-        FemaleM = Boss;
-        Instantiate(FemaleM, FemalePos[i].transform.position, FemalePos[i].transform.rotation);
+        Instantiate(Boss, FemalePos[i].transform.position, FemalePos[i].transform.rotation);
 
 
         i++;

@@ -82,10 +82,10 @@ public class LevelSelectionSMR : MonoBehaviour
     /// </summary>
     IEnumerator fillLoadingBar()
     {
-        yield return new WaitForSeconds((0.05f));
-        if (LoadingBarimg.GetComponent<Image>().fillAmount <= 0.95)
+        yield return new WaitForSeconds(0.05f);
+        if (LoadingBarimg.fillAmount <= 0.95)
         {
-            LoadingBarimg.GetComponent<Image>().fillAmount += 0.005f;
+            LoadingBarimg.fillAmount += 0.005f;
             StartCoroutine(fillLoadingBar());
         }
         else

@@ -250,11 +250,6 @@ public class MainMenuController : MonoBehaviour
             {
                 gameObject.GetComponent<AudioSource>().Play();
             }
-            // This repeats the click above, so the click is started twice in one frame.
-            if (PlayerPrefs.GetInt("Sound", 1) == 1)
-            {
-                gameObject.GetComponent<AudioSource>().Play();
-            }
 
         }
     }
@@ -290,7 +285,7 @@ public class MainMenuController : MonoBehaviour
 
     public void More()
     {
-        if (PlayerPrefs.GetInt("Sound", 1) == 1 && PlayerPrefs.GetInt("Sound", 1) == 1)
+        if (PlayerPrefs.GetInt("Sound", 1) == 1)
         {
 
             gameObject.GetComponent<AudioSource>().Play();

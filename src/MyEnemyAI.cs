@@ -48,7 +48,7 @@ public class MyEnemyAI : MonoBehaviour {
         nma = GetComponent<NavMeshAgent>();
 
         // Bosses start at 300, which is their full health bar.
-        if (transform.gameObject.transform.tag == "Boss")
+        if (tag == "Boss")
         {
             print("Boss Aagayaa!");
             CurrentHealth = maxhealth = 300;
@@ -58,7 +58,7 @@ public class MyEnemyAI : MonoBehaviour {
     public void EnemyDamage(float Damage)
     {
         // Any hit on a civilian fails the level at once, and the target takes no damage.
-        if (transform.gameObject.transform.tag == "Civillian")
+        if (tag == "Civillian")
         {
             print("Civilian ko maar dia");
             GM.UIM.ShowLevelFail();
@@ -142,7 +142,6 @@ public class MyEnemyAI : MonoBehaviour {
             {
                 forearm.GetComponent<WeaponHit>().enabled = false;
             }
-            isDead = true;
             GetComponent<NavMeshAgent>().speed = 0;
 
 

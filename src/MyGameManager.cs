@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// numbers start at 1 and must not exceed Levels.Length.
 /// </summary>
 public class MyGameManager : MonoBehaviour {
-	#region reffereces
+	#region references
 	public Sprite BulletImg, KnifeImg;
 	public GameObject MainAttackBtn;
 	public Text GameOverText;
@@ -166,7 +166,6 @@ void Awake()
 {
 		anim = HERO [1].GetComponent<Animator> ();
 		CurrentLevel = PlayerPrefs.GetInt ("CurrentLevel");
-		CurrentLevel = CurrentLevel;
 		Levels [CurrentLevel - 1].SetActive (true);
 		print ("This is Current Level Number" + CurrentLevel);
 		if(CurrentLevel == 6)

@@ -101,7 +101,7 @@ public class StoryManager : MonoBehaviour
 		// Each wait lasts at least one frame, so typing speed is frame-bound.
 		for (int i = 0; i < text.Length; i++) {
 			gradualText = gradualText + text [i];
-			obj.text = gradualText + string.Empty;
+			obj.text = gradualText;
 			yield return new WaitForSeconds (speed);
 		}
 		obj.text = text;

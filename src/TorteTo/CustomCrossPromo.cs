@@ -49,7 +49,7 @@ namespace TorteTo
 			Debug.Log("Promotions"+promotionalSprites.Count);
 			log("Packages::"+packages.Count);
 			CancelInvoke("verifyTextures"); // a run started again while this one loaded keeps one rotation
-			InvokeRepeating("verifyTextures",3,3); //Reauesting Every 3 seconds for texture
+			InvokeRepeating("verifyTextures",3,3); //Requesting Every 3 seconds for texture
 	    }
 
 		IEnumerator start(){
@@ -85,7 +85,7 @@ namespace TorteTo
 						StartCoroutine (makeTextures ());
 				}
 			} else {
-				InvokeRepeating("verifyTextures",3,3); //Reauesting Every 3 seconds for texture
+				InvokeRepeating("verifyTextures",3,3); //Requesting Every 3 seconds for texture
 			}
 		}
 
