@@ -27,12 +27,12 @@ public class CollectMoney : MonoBehaviour {
 			// GM is assigned only when a GameManager exists, so this line and the text update
 			// above depend on that object.
 			GM.CollectMoney ();
-		}
 
-		if(other.gameObject.tag=="MyPlayer" && GetComponent<bl_MiniMapItem>())
-		{
-			GetComponent<bl_MiniMapItem> ().DestroyItem (true);
-			print ("Destroyed minimap item civillian");
+			if(GetComponent<bl_MiniMapItem>())
+			{
+				GetComponent<bl_MiniMapItem> ().DestroyItem (true);
+				print ("Destroyed minimap item civillian");
+			}
 		}
 	}
 }
